@@ -95,10 +95,10 @@ namespace QuantumEntanglement
 
 
                 double level00 = cosLeft * vertical + sinLeft * horizontal;
-                double level01 = sinLeft * vertical + cosLeft * horizontal;
+                double level01 = -sinLeft * vertical + cosLeft * horizontal;
 
                 double level10 = cosRight * vertical + sinRight * horizontal;
-                double level11 = sinRight * vertical + cosRight * horizontal;
+                double level11 = -sinRight * vertical + cosRight * horizontal;
 
                 bool det00 = detect(level00);
                 bool det01 = detect(level01);
