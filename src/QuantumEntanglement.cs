@@ -52,9 +52,8 @@ namespace QuantumEntanglement
         {
             // Uniform noise in [-Level, Level).
             double sig = RND.NextDouble() * 2.0 * DetectorNoiseSignalLevel - DetectorNoiseSignalLevel;
-            // If sig is exactly zero, 0/0 gives NaN, and detect then reports no hit because any
-            // comparison with NaN is false.
-            if (useSquareNoiseValue) return (sig * sig * sig) / Math.Abs(sig);
+            // Squared noise keeps the sign of sig, and is zero when sig is zero.
+            if (useSquareNoiseValue) return sig * Math.Abs(sig);
             else return sig;
         }
 

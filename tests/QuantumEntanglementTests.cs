@@ -111,6 +111,8 @@ namespace QuantumEntanglement.Tests
             Assert.True(qe.detect(-50.5));
             Assert.False(qe.detect(50));
             Assert.False(qe.detect(-49));
+            qe.useSquareNoiseValue = true;
+            Assert.True(qe.detect(50.5));
 
             qe = Seeded();
             qe.DetectorNoiseSignalLevel = 10;
