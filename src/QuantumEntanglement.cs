@@ -148,7 +148,7 @@ namespace QuantumEntanglement
                 int count = CoincidentCount;
                 int same = Single00 + Single11;
                 // With no coincidences, 0/0 gives NaN, not an exception.
-                double percent = (double)same / (double)count * 100.0;
+                double percent = (double)same / count * 100.0;
                 return percent;
             }
         }
@@ -160,7 +160,7 @@ namespace QuantumEntanglement
             {
                 int count = CoincidentCount;
                 int diff = Single01 + Single10;
-                double percent = (double)diff / (double)count * 100.0;
+                double percent = (double)diff / count * 100.0;
                 return percent;
             }
         }
@@ -183,8 +183,8 @@ namespace QuantumEntanglement
             int same = Single00 + Single11;
             int diff = Single01 + Single10;
             // Like SamePcnt and DiffPcnt, this prints NaN when cnt is zero.
-            double diffPercent = (double)diff / (double)cnt * 100;
-            double samePercent = (double)same / (double)cnt * 100.0;
+            double diffPercent = (double)diff / cnt * 100;
+            double samePercent = (double)same / cnt * 100.0;
 
             S += "\r\n Coinc Cnt=" + cnt;
             S += "\r\n Same=" + samePercent.ToString("0.0") + " %";
