@@ -148,8 +148,7 @@ namespace QuantumEntanglement
                 int count = CoincidentCount;
                 int same = Single00 + Single11;
                 // With no coincidences, 0/0 gives NaN, not an exception.
-                double percent = (double)same / count * 100.0;
-                return percent;
+                return (double)same / count * 100.0;
             }
         }
 
@@ -160,8 +159,7 @@ namespace QuantumEntanglement
             {
                 int count = CoincidentCount;
                 int diff = Single01 + Single10;
-                double percent = (double)diff / count * 100.0;
-                return percent;
+                return (double)diff / count * 100.0;
             }
         }
 
